@@ -502,6 +502,22 @@ namespace Orbit
         }
 
         /// <summary>
+        /// Records the box, SystemInformation.DragSize around the pressed point, that the pointer
+        /// must leave before a press becomes a drag, and unanchors the picture box so that it can
+        /// follow the pointer. MouseUp restores the anchors.
+        /// </summary>
+        private void ImageViewer_MouseDown(object sender, MouseEventArgs e)
+        {
+            if (e.Button == System.Windows.Forms.MouseButtons.Left)
+            {
+                Size dragSize = SystemInformation.DragSize;
+                dragBoxFromMouseDown = new Rectangle(new Point(e.X - (dragSize.Width / 2), e.Y - (dragSize.Height / 2)), dragSize);
+                dragStart = Point.Empty;
+                ImageViewer.Anchor = AnchorStyles.Top | AnchorStyles.Left;
+            }
+        }
+
+        /// <summary>
         /// A drag starts only when the pointer leaves dragBoxFromMouseDown with the left button
         /// held. From then on the picture box follows the pointer.
         /// </summary>
