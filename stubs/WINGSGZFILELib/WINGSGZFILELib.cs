@@ -105,14 +105,18 @@ namespace WINGSGZFILELib
 			XmlDocument source = new XmlDocument();
 			try
 			{
-				using (GZipStream stream = new GZipStream(File.OpenRead(gzFileName), CompressionMode.Decompress))
+				using (FileStream file = File.OpenRead(gzFileName))
 				{
-					source.Load(stream);
+					if (file.ReadByte() != 0x1f || file.ReadByte() != 0x8b)
+					{
+						throw new ApplicationException(string.Format("\"{0}\" is not a gzip file.", gzFileName));
+					}
+					file.Position = 0;
+					using (GZipStream stream = new GZipStream(file, CompressionMode.Decompress))
+					{
+						source.Load(stream);
+					}
 				}
-			}
-			catch (InvalidDataException ex)
-			{
-				throw new ApplicationException(string.Format("\"{0}\" is not a gzip file: {1}", gzFileName, ex.Message), ex);
 			}
 			catch (XmlException ex)
 			{
