@@ -448,15 +448,20 @@ namespace Orbit
         }
 
         /// <summary>
-        /// The caller receives the response stream. GetResponse throws on HTTP or connection
+        /// The caller receives a copy of the response body. The response is closed so that its
+        /// connection is freed for the next request. GetResponse throws on HTTP or connection
         /// errors.
         /// </summary>
         private Stream getImageData(string url)
         {
             WebRequest webrequest = WebRequest.Create(url);
-            WebResponse response = webrequest.GetResponse();
-            Stream stream = response.GetResponseStream();
-            return stream;
+            using (WebResponse response = webrequest.GetResponse())
+            {
+                MemoryStream stream = new MemoryStream();
+                response.GetResponseStream().CopyTo(stream);
+                stream.Position = 0;
+                return stream;
+            }
         }
 
         #endregion
