@@ -307,7 +307,8 @@ namespace Orbit
             {
                 Stream stream = getImageData(qualifiedUrl);
 
-                ImageViewer.Image = Image.FromStream(stream);
+                // A 32-bit copy, since Mono's GDI+ paints 24-bit images, such as JPEG maps, as nothing.
+                ImageViewer.Image = new Bitmap(Image.FromStream(stream));
                 this.url = qualifiedUrl;
             }
             finally
@@ -595,7 +596,7 @@ namespace Orbit
                 try
                 {
                     Stream stream = getImageData(dragUrl);
-                    Image image = Image.FromStream(stream);
+                    Image image = new Bitmap(Image.FromStream(stream));
                     // The image is decoded before the old one is cleared. If the fetch fails, the
                     // previous picture stays at its dragged offset.
                     ImageViewer.Image = null;
