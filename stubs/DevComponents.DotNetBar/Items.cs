@@ -399,10 +399,6 @@ namespace DevComponents.DotNetBar
 		{
 		}
 
-		public ButtonItem(string name, string text) : base(name, text)
-		{
-		}
-
 		public eButtonStyle ButtonStyle
 		{
 			get { return buttonStyle; }
@@ -651,10 +647,6 @@ namespace DevComponents.DotNetBar
 		private Control control;
 
 		public DockContainerItem()
-		{
-		}
-
-		public DockContainerItem(string name, string text) : base(name, text)
 		{
 		}
 
