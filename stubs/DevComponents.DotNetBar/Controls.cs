@@ -535,7 +535,7 @@ namespace DevComponents.DotNetBar
 		protected override void OnLayout(LayoutEventArgs levent)
 		{
 			int y = AutoScrollPosition.Y + 4;
-			int width = ClientSize.Width - 8;
+			int width = ClientSize.Width - 8 - SystemInformation.VerticalScrollBarWidth;
 			foreach (ExplorerBarGroupItem group in groups)
 			{
 				group.View.SetBounds(4, y, width, 22);
@@ -555,6 +555,7 @@ namespace DevComponents.DotNetBar
 			}
 			Size minimum = new Size(0, y - AutoScrollPosition.Y);
 			if (AutoScrollMinSize != minimum) AutoScrollMinSize = minimum;
+			base.OnLayout(levent);
 		}
 	}
 }
