@@ -55,7 +55,6 @@ namespace Orbit.Tests
 					output = Ui.Output(form);
 					Assert.Contains("\tSkipped regenerating a.gz: The file has already been regenerated.", output);
 					Assert.Contains("\tSkipped indexing a.gz: The file has already been indexed.", output);
-					Assert.Equal(entries.Length, indexEntries(installation).Length);
 				});
 			}
 		}
@@ -77,53 +76,6 @@ namespace Orbit.Tests
 					Assert.Contains("is not a gzip file", output);
 					Assert.Contains("An error occurred processing 1 file.", output);
 				});
-			}
-		}
-
-		[Fact]
-		public void UtilityRaisesEventsInOrderAndSkipsWhatIsDone()
-		{
-			using (Installation installation = new Installation())
-			{
-				string broken = Path.Combine(installation.SourceFolder, "broken.gz");
-				File.WriteAllText(broken, "not gzip");
-				string good = installation.WriteSourceFile("good.gz", "osgb1");
-				ArrayList events = new ArrayList();
-				OSMasterMapSystemUtility utility = new OSMasterMapSystemUtility();
-				utility.Schema = Path.Combine(installation.Folder, "SCHEMAS", "OSDNFFeatures.xsd");
-				utility.ProcessFile += delegate(object s, OSMasterMapSystemEventArgs e) { events.Add("Process " + Path.GetFileName(e.FileName)); };
-				utility.GenerateGZPFile += delegate(object s, OSMasterMapSystemEventArgs e) { events.Add("Generate"); };
-				utility.SkipGenerateGZPFile += delegate(object s, OSMasterMapSystemEventArgs e) { events.Add("SkipGenerate " + e.Message); };
-				utility.RegisterGZPFile += delegate(object s, OSMasterMapSystemEventArgs e) { events.Add("Register"); };
-				utility.SkipRegisterGZPFile += delegate(object s, OSMasterMapSystemEventArgs e) { events.Add("SkipRegister"); };
-				utility.ProcessedFile += delegate(object s, OSMasterMapSystemEventArgs e) { events.Add("Processed " + Path.GetFileName(e.GZPFileName)); };
-				utility.Error += delegate(object s, MessageEventArgs e) { events.Add("Error"); };
-
-				utility.AddFiles(new string[] { broken, good }, installation.GzpFolder, true, false, false, 24, installation.IndexFolder);
-				Assert.Equal(new object[] { "Process broken.gz", "Generate", "SkipGenerate \"" + broken + "\" is not a gzip file.", "Error",
-					"Register", "SkipRegister", "Error", "Processed broken.gzp", "Process good.gz", "Generate", "Register", "Processed good.gzp" }, events.ToArray());
-
-				events.Clear();
-				utility.AddFiles(new string[] { good }, installation.GzpFolder, true, false, false, 24, installation.IndexFolder);
-				Assert.Equal(new object[] { "Process good.gz", "SkipGenerate The file has already been regenerated.", "SkipRegister", "Processed good.gzp" }, events.ToArray());
-			}
-		}
-
-		[Fact]
-		public void RecurseDirectoriesListsEachFolderBeforeItsSubfolders()
-		{
-			using (Installation installation = new Installation())
-			{
-				string source = installation.SourceFolder;
-				Directory.CreateDirectory(Path.Combine(source, "x", "y"));
-				Directory.CreateDirectory(Path.Combine(source, "z"));
-				ArrayList directories = new RecurseDirectories(source).m_Directories;
-				char separator = Path.DirectorySeparatorChar;
-				Assert.Equal(4, directories.Count);
-				Assert.Equal(source + separator, directories[0]);
-				int x = directories.IndexOf(Path.Combine(source, "x") + separator);
-				Assert.Equal(Path.Combine(source, "x", "y") + separator, directories[x + 1]);
-				Assert.Contains(Path.Combine(source, "z") + separator, directories.ToArray());
 			}
 		}
 

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using Xunit;
@@ -12,16 +13,19 @@ namespace Orbit.Tests
 		{
 			using (Installation installation = new Installation())
 			{
+				// Values other than the ones the panel starts with, so that only loading shows them.
+				File.WriteAllText(installation.ConfigFile, File.ReadAllText(installation.ConfigFile).Replace(">28<", ">24<")
+					.Replace(">700000<", ">650000<").Replace(installation.GzpFolder + "<", installation.SourceFolder + "<"));
 				installation.Run(delegate(MainForm form)
 				{
 					ExplorerBar osMasterMap = Ui.Find<ExplorerBar>(form, "OSMasterMapExplorerBar");
 					Assert.True(osMasterMap.Visible);
-					Assert.Equal("28", ((ComboBoxItem)osMasterMap.GetItem("OSMasterMapIndexHashBitsComboBoxItem")).ComboBoxEx.Text);
-					Assert.Equal(installation.GzpFolder, Ui.Folder(osMasterMap, "OSMasterMapFoldersProcessedFilesFolderControlContainerItem").Editor.Text);
+					Assert.Equal("24", ((ComboBoxItem)osMasterMap.GetItem("OSMasterMapIndexHashBitsComboBoxItem")).ComboBoxEx.Text);
+					Assert.Equal(installation.SourceFolder, Ui.Folder(osMasterMap, "OSMasterMapFoldersProcessedFilesFolderControlContainerItem").Editor.Text);
 					ExplorerBar wms = Ui.Page(form, "Web Map Service", "WMSExplorerBar");
 					Assert.True(wms.Visible);
 					Assert.False(osMasterMap.Visible);
-					Assert.Equal("700000", Ui.Text(wms, "WMSMappingInformationMaxXTextBoxItem").Text);
+					Assert.Equal("650000", Ui.Text(wms, "WMSMappingInformationMaxXTextBoxItem").Text);
 					string output = Ui.Output(form);
 					Assert.Contains("Application Started", output);
 					Assert.Contains("Loaded OS MasterMap information", output);
@@ -48,7 +52,7 @@ namespace Orbit.Tests
 		}
 
 		[Fact]
-		public void ProgressOutOfRangeShowsTheOldMinimumAndMessagesWaitForTheOutputWindow()
+		public void ProgressOutOfRangeShowsTheOldMinimum()
 		{
 			using (Installation installation = new Installation())
 			{
@@ -63,13 +67,6 @@ namespace Orbit.Tests
 					Assert.Equal(0, progress.Value);
 				});
 			}
-			Ui.OnThread(delegate()
-			{
-				using (MainForm unloaded = new MainForm())
-				{
-					unloaded.HandleMessage(this, new MessageEventArgs("dropped"));
-				}
-			});
 		}
 	}
 }

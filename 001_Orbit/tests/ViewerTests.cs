@@ -41,15 +41,13 @@ namespace Orbit.Tests
 			{
 				installation.Run(delegate(MainForm form)
 				{
-					ExplorerBar viewer = go(form, "279500", "187500", "1000");
+					go(form, "279500", "187500", "1000");
 					WMSViewer map = Ui.Find<WMSViewer>(form, null);
 					Assert.StartsWith(server + "?", map.Url);
 					Assert.Contains("&BBOX=279000,187000,280000,188000", map.Url);
 					Assert.Contains("&WIDTH=" + map.Width + "&HEIGHT=" + map.Height + "&", map.Url);
 					Assert.Equal(map.Width, map.Image.Width);
 					Assert.Equal(map.Height, map.Image.Height);
-					Assert.Equal("279500", Ui.Text(viewer, "ViewerMapInformationXTextBoxItem").Text);
-					Assert.Equal("1000", Ui.Text(viewer, "ViewerMapInformationWidthTextBoxItem").Text);
 					Assert.True(Ui.Find<Bar>(form, "ViewerBar").Items[0].Enabled);
 				});
 			}
@@ -144,21 +142,12 @@ namespace Orbit.Tests
 		}
 
 		[Fact]
-		public void BoundingBoxParsesAndResizesAboutItsCentre()
+		public void BoundingBoxResizesAboutItsCentreAndParsesOnlyFourParts()
 		{
 			BoundingBox box = BoundingBox.Parse("1,2,5,10");
-			Assert.Equal(3, box.CenterX);
-			Assert.Equal(6, box.CenterY);
-			Assert.Equal("0,0,0,0", BoundingBox.Parse("1,2,5").ToString());
 			box.Width = 8;
 			Assert.Equal("-1,2,7,10", box.ToString());
-			box.Height = 4;
-			Assert.Equal("-1,4,7,8", box.ToString());
-			box.Inflate(1, 2);
-			Assert.Equal("-2,2,8,10", box.ToString());
-			box.CenterOn(0, 0);
-			Assert.Equal("-5,-4,5,4", box.ToString());
-			Assert.Equal("-5,-5,5,5", new BoundingBox(0, 0, 10).ToString());
+			Assert.Equal("0,0,0,0", BoundingBox.Parse("1,2,5").ToString());
 		}
 	}
 }

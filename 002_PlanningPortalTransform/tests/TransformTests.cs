@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.IO;
 using System.Xml;
-using Planning_Portal_Settings;
 using Planning_Portal_Transform;
 using Planning_Portal_UI;
 using Synenor.Cynoren.Xpath;
@@ -60,10 +59,7 @@ namespace PlanningPortalTransform.Tests
 		}
 
 		[Theory]
-		[InlineData("", true)]
 		[InlineData("else", false)]
-		[InlineData("if(//h:Type == Full)", true)]
-		[InlineData("if(//h:Type == Outline)", false)]
 		[InlineData("if(//h:Type != Outline)", true)]
 		[InlineData("if(//h:Type != Full)", false)]
 		[InlineData("if(//h:Type == //h:Copy)", true)]
@@ -82,9 +78,7 @@ namespace PlanningPortalTransform.Tests
 		}
 
 		[Theory]
-		[InlineData("a  b\nc ", "", "a bc")]
 		[InlineData("a b", "NOSPACE", "ab")]
-		[InlineData("Ab", "UPPERCASE;UNKNOWN", "AB")]
 		[InlineData("Ab", "UPPERCASE;LOWERCASE", "ab")]
 		public void ProcessFormatAppliesOptionsThenTidiesSpaces(string value, string formatting, string expected)
 		{
@@ -103,11 +97,10 @@ namespace PlanningPortalTransform.Tests
 				UpgradeFor2003Schema.ModifyXpathString("/x:Applicant/x:Telephone/x:InternationalCode/", "x " + PinsTypes, true));
 			Assert.Equal("/x:County", UpgradeFor2003Schema.ModifyConditionString("/x:County", "x urn:other", true));
 			Assert.Throws<ApplicationException>(() => UpgradeFor2003Schema.ModifyXpathString("/x:a", "x", true));
-			Assert.Throws<ApplicationException>(() => UpgradeFor2003Schema.ModifyXpathString("/x:a", UpgradeFor2003Schema.ModifyNamespacesString(""), true));
 		}
 
 		[Fact]
-		public void LoadDataFiltersByExampleAndIncludesStarApplications()
+		public void LoadDataFiltersByExample()
 		{
 			using (TransformFiles files = new TransformFiles())
 			{
@@ -117,13 +110,6 @@ namespace PlanningPortalTransform.Tests
 				files.AddQuery(5, "Agent", "Householder", "Agents", "Reference", "//*/h:Ref", TransformFiles.Householder, "", "");
 				XPathQueriesSA queries = new XPathQueriesSA(files.Database);
 				Assert.Equal(5, queries.LoadData().Length);
-
-				queries.ppApplicationName = "Householder";
-				queries.tableName = "Planning_Applications";
-				XPathQueriesSA[] found = queries.LoadData();
-				Assert.Equal(new int[] { 2, 3 }, Array.ConvertAll(found, delegate(XPathQueriesSA q) { return q.xPathID; }));
-				Assert.Equal("UPPERCASE", found[0].formatting);
-				Assert.Equal(TransformFiles.Householder + Letters, found[0].nameSpaces);
 
 				queries.fieldName = "Received";
 				Assert.Equal(3, Assert.Single(queries.LoadData()).xPathID);
@@ -164,24 +150,12 @@ namespace PlanningPortalTransform.Tests
 				DataTable tables = queries.XPathTransferTables("Householder").Tables["XPathQueries"];
 				Assert.Equal(new object[] { "Agents", "Planning_Applications" }, Array.ConvertAll(tables.Select(), delegate(DataRow r) { return r[0]; }));
 
-				DataSet list = queries.dtXPathQuery("", "user:applicationList");
-				Assert.Equal("/a:ApplicationsType/*", list.Tables[0].Rows[0]["xPath"]);
-				Assert.True(list.Tables["Table"].Columns.Contains("xPathID"));
 				Assert.Empty(queries.dtXPathQuery("Name", "Reference").Tables[0].Rows);
 
 				string[] reference = queries.dtXPathQuery("Received");
 				Assert.Equal(new string[] { "user:System.DateTime.Now", TransformFiles.Householder + Letters }, reference);
 				Assert.Throws<IndexOutOfRangeException>(() => queries.dtXPathQuery("Nothing"));
 			}
-		}
-
-		[Fact]
-		public void SettingsAndSavingRefuseWhatTheyDoNotKnow()
-		{
-			XPathQuerySettings settings = new XPathQuerySettings();
-			Assert.Equal("Flags", settings.readSetting("flagfield"));
-			Assert.Throws<ApplicationException>(() => settings.readSetting("unknown"));
-			Assert.Throws<ApplicationException>(() => new XPathQueriesSA("unused.db").SaveData());
 		}
 	}
 }

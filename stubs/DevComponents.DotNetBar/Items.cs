@@ -395,10 +395,6 @@ namespace DevComponents.DotNetBar
 		private string optionGroup = "";
 		private ArrayList shortcuts = new ArrayList();
 
-		public ButtonItem()
-		{
-		}
-
 		public eButtonStyle ButtonStyle
 		{
 			get { return buttonStyle; }
@@ -645,10 +641,6 @@ namespace DevComponents.DotNetBar
 	public class DockContainerItem : BaseItem
 	{
 		private Control control;
-
-		public DockContainerItem()
-		{
-		}
 
 		public Control Control
 		{
