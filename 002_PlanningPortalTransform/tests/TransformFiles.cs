@@ -71,7 +71,7 @@ namespace PlanningPortalTransform.Tests
 
 		/// <summary>
 		/// A Planning_Applications table with string columns of maxLength 10, a decimal Fee and an
-		/// int Flags, holding one row unless empty is set.
+		/// int Flags, holding one row unless empty is set, and an Agents table with no row.
 		/// </summary>
 		public string WriteTemplate(bool empty)
 		{
@@ -86,7 +86,9 @@ namespace PlanningPortalTransform.Tests
 				"xmlns:msdata=\"urn:schemas-microsoft-com:xml-msdata\"><xs:element name=\"Out\" msdata:IsDataSet=\"true\"><xs:complexType>" +
 				"<xs:choice minOccurs=\"0\" maxOccurs=\"unbounded\"><xs:element name=\"Planning_Applications\"><xs:complexType><xs:sequence>" +
 				columns + "<xs:element name=\"Fee\" type=\"xs:decimal\" minOccurs=\"0\" /><xs:element name=\"Flags\" type=\"xs:int\" minOccurs=\"0\" />" +
-				"</xs:sequence></xs:complexType></xs:element></xs:choice></xs:complexType></xs:element></xs:schema>" +
+				"</xs:sequence></xs:complexType></xs:element><xs:element name=\"Agents\"><xs:complexType><xs:sequence>" +
+				"<xs:element name=\"Agent\" minOccurs=\"0\"><xs:simpleType><xs:restriction base=\"xs:string\"><xs:maxLength value=\"10\" />" +
+				"</xs:restriction></xs:simpleType></xs:element></xs:sequence></xs:complexType></xs:element></xs:choice></xs:complexType></xs:element></xs:schema>" +
 				(empty ? "" : "<Planning_Applications><Fee>7</Fee><Flags>0</Flags></Planning_Applications>") + "</Out>");
 			return path;
 		}

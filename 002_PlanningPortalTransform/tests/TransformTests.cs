@@ -46,6 +46,26 @@ namespace PlanningPortalTransform.Tests
 		}
 
 		[Fact]
+		public void EachApplicationAndTransferTableAddsItsOwnRow()
+		{
+			using (TransformFiles files = new TransformFiles())
+			{
+				files.AddQuery(2, "Reference", "Householder", "Planning_Applications", "Reference", "//*/h:Ref", TransformFiles.Householder, "", "");
+				files.AddQuery(3, "Agent", "Householder", "Agents", "Agent", "//*/h:Agent", TransformFiles.Householder, "", "");
+				files.AddQuery(4, "Advert", "Advert", "Planning_Applications", "Reference", "//*/h:Ref", TransformFiles.Householder, "", "");
+				string input = "<ApplicationsType xmlns=\"urn:test:applications\"><Householder xmlns=\"urn:test:householder\"><Form><Ref>h-1</Ref>" +
+					"<Agent>Ann</Agent></Form></Householder><Advert xmlns=\"urn:test:householder\"><Form><Ref>a-1</Ref></Form></Advert></ApplicationsType>";
+				TransformOnly transform = new TransformOnly();
+				string template = files.WriteTemplate(false);
+
+				Assert.Equal("<Out><Planning_Applications><Reference>h-1</Reference><Fee>7</Fee><Flags>2</Flags></Planning_Applications>" +
+					"<Planning_Applications><Reference>a-1</Reference><Fee>7</Fee><Flags>2</Flags></Planning_Applications><Agents><Agent>Ann</Agent></Agents></Out>",
+					transform.FlattenXmlString(input, files.Database, template));
+				Assert.Equal("<Out />", transform.FlattenXmlString("<ApplicationsType xmlns=\"urn:test:applications\" />", files.Database, template));
+			}
+		}
+
+		[Fact]
 		public void AnOutputTemplateWithNoRowIsRefused()
 		{
 			using (TransformFiles files = new TransformFiles())
@@ -77,6 +97,18 @@ namespace PlanningPortalTransform.Tests
 			}
 		}
 
+		[Fact]
+		public void QueriesAcceptAnEmptyNamespaceString()
+		{
+			using (TransformFiles files = new TransformFiles())
+			{
+				string input = files.WriteApplication("<Type>Full</Type>");
+				XPathQueriesSA queries = new XPathQueriesSA(files.Database);
+				Assert.True(queries.CheckCondition("if(//Missing != //Other)", input, ""));
+				Assert.Equal(1, queries.XPathQuery("/*/*", input, "").Count);
+			}
+		}
+
 		[Theory]
 		[InlineData("a b", "NOSPACE", "ab")]
 		[InlineData("Ab", "UPPERCASE;LOWERCASE", "ab")]
@@ -97,6 +129,7 @@ namespace PlanningPortalTransform.Tests
 				UpgradeFor2003Schema.ModifyXpathString("/x:Applicant/x:Telephone/x:InternationalCode/", "x " + PinsTypes, true));
 			Assert.Equal("/x:County", UpgradeFor2003Schema.ModifyConditionString("/x:County", "x urn:other", true));
 			Assert.Throws<ApplicationException>(() => UpgradeFor2003Schema.ModifyXpathString("/x:a", "x", true));
+			Assert.Equal("/x:a", UpgradeFor2003Schema.ModifyXpathString("/x:a", UpgradeFor2003Schema.ModifyNamespacesString("", true), true));
 		}
 
 		[Fact]

@@ -65,7 +65,7 @@ namespace Planning_Portal_Transform
 
         /// <summary>
         /// Each application element matched in the input is mapped, table by table, onto a freshly
-        /// loaded copy of the output template.
+        /// loaded copy of the output template, and each mapped table's rows are added to the result.
         /// </summary>
         public XmlDocument DoTransform(String xmlFileName, String transformFile, String outputTemplateFileName)
         {
@@ -73,6 +73,10 @@ namespace Planning_Portal_Transform
             // Returns an XmlDocument containing the new xml data
             XmlDocument			returnXml			= null;
 			XPathQueriesSA		xPathDataSet		= new XPathQueriesSA(transformFile);
+			// Gathers the rows of every application and table on the template's schema.
+			DataSet				outputDataSet		= new DataSet();
+			outputDataSet.ReadXml(outputTemplateFileName,XmlReadMode.ReadSchema);
+			outputDataSet.Clear();
 			// Formulate XPATH query based on Root Element name of Incoming Schema
 			DataSet				tableDataSet		= new DataSet();
 			// The definitions must hold a "user:applicationList" query. Only its first row is
@@ -98,7 +102,7 @@ namespace Planning_Portal_Transform
 				// array list for data and column names
 				ArrayList []outputDataStructure;					// Array to hold field names and values
 				// Names and values are parallel lists, so index i in one pairs with index i in the
-				// other. Both are shared by every transfer table of the same application.
+				// other. Both are emptied for each transfer table.
 				outputDataStructure		= new ArrayList[2];			// field names in first, values in second
 				outputDataStructure[0]	= new ArrayList();			// Initialise the arrays
 				outputDataStructure[1]	= new ArrayList();
@@ -110,6 +114,8 @@ namespace Planning_Portal_Transform
 				{
 					DataSet				furnishDataSet		= new DataSet();
 					string				tableName			= tableRow["tableName"].ToString();
+					outputDataStructure[0].Clear();
+					outputDataStructure[1].Clear();
 					// Load furnish dataset structure
 					furnishDataSet							= new DataSet();
 					// The template is reloaded for each table so that table's output starts from
@@ -302,37 +308,35 @@ namespace Planning_Portal_Transform
 					}
 					// If the template already has a row, it is overwritten in place; otherwise a
 					// new row is built.
-					if(furnishDataSet.Tables[0].Rows.Count>0)
+					if(furnishDataSet.Tables[tableName].Rows.Count>0)
 					{
-						furnishDataSet.Tables[0].Rows[0].BeginEdit();
-						// Each collected field name must be a column of the first template table,
-						// or the indexer throws.
-						for(int i=0;i<outputDataStructure[0].Count;i++)	furnishDataSet.Tables[0].Rows[0][outputDataStructure[0][i].ToString()]=outputDataStructure[1][i].ToString();
+						furnishDataSet.Tables[tableName].Rows[0].BeginEdit();
+						for(int i=0;i<outputDataStructure[0].Count;i++)	furnishDataSet.Tables[tableName].Rows[0][outputDataStructure[0][i].ToString()]=outputDataStructure[1][i].ToString();
 						// Only the Planning_Applications table gets its Flags column set to "2".
-						if(tableName==settings.readSetting("PlanningApplicationTable"))furnishDataSet.Tables[0].Rows[0][settings.readSetting("flagField")]=settings.readSetting("ppFlagValue");
-						furnishDataSet.Tables[0].Rows[0].EndEdit();
+						if(tableName==settings.readSetting("PlanningApplicationTable"))furnishDataSet.Tables[tableName].Rows[0][settings.readSetting("flagField")]=settings.readSetting("ppFlagValue");
+						furnishDataSet.Tables[tableName].Rows[0].EndEdit();
 					}
 					else
 					{
-						DataRow	dr							= furnishDataSet.Tables[0].NewRow();
+						DataRow	dr							= furnishDataSet.Tables[tableName].NewRow();
 						dr.BeginEdit();
 						for(int i=0;i<outputDataStructure[0].Count;i++)	dr[outputDataStructure[0][i].ToString()]=outputDataStructure[1][i].ToString();
 						if(tableName==settings.readSetting("PlanningApplicationTable"))dr[settings.readSetting("flagField")]=settings.readSetting("ppFlagValue");
 						dr.EndEdit();
+						furnishDataSet.Tables[tableName].Rows.Add(dr);
 					}
 					furnishDataSet.AcceptChanges();
-					// This is rebuilt for every table, so the result holds only the last table
-					// processed.
-					returnXml								= new XmlDocument();
-					MemoryStream	memStream				= new MemoryStream();		// Intermediate store for Transformed XML
-					furnishDataSet.WriteXml(memStream);
-					memStream.Flush();
-					memStream.Seek(0,SeekOrigin.Begin);
-					returnXml.Load(memStream);
-					memStream.Close();
+					outputDataSet.Merge(furnishDataSet.Tables[tableName]);
 				}
 			}
-			// Null when no application matches or none has transfer tables.
+			// With no application or no transfer table the result holds no rows.
+			returnXml								= new XmlDocument();
+			MemoryStream	memStream				= new MemoryStream();		// Intermediate store for Transformed XML
+			outputDataSet.WriteXml(memStream);
+			memStream.Flush();
+			memStream.Seek(0,SeekOrigin.Begin);
+			returnXml.Load(memStream);
+			memStream.Close();
 			return returnXml;
         }
 

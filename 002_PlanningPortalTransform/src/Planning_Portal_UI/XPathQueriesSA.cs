@@ -69,7 +69,7 @@ namespace Planning_Portal_UI
 				string xPathNamespaceURI = "";
 				// The pairs are parsed by hand. The inner loop stops on the space after a URI, and
 				// the outer q++ then steps past that space to the next prefix.
-				for(int q = 0;q<= nameSpaces.Length;q++)
+				for(int q = 0;q < nameSpaces.Length;q++)
 				{
 					if (nameSpaces.Substring(q, 1) == " ")
 					{
@@ -151,7 +151,7 @@ namespace Planning_Portal_UI
 				// Add namespace declaration to the manager
 				string xPathNamespace = "";
 				string xPathNamespaceURI = "";
-				for(int q = 0;q<= nameSpaces.Length;q++)
+				for(int q = 0;q < nameSpaces.Length;q++)
 				{
 					if (nameSpaces.Substring(q, 1) == " ")
 					{
@@ -211,7 +211,7 @@ namespace Planning_Portal_UI
 				// Add namespace declaration to the manager
 				string xPathNamespace = "";
 				string xPathNamespaceURI = "";
-				for(int q = 0;q<= nameSpaces.Length;q++)
+				for(int q = 0;q < nameSpaces.Length;q++)
 				{
 					if (nameSpaces.Substring(q, 1) == " ")
 					{
@@ -587,7 +587,7 @@ namespace Planning_Portal_UI
 				// Add namespace declaration to the manager
 				String xPathNamespace = "";
 				String xPathNamespaceURI = "";
-				for(int q = 0;q<= nameSpaces.Length;q++)
+				for(int q = 0;q < nameSpaces.Length;q++)
 				{
 					if (nameSpaces.Substring(q, 1) == " ")
 					{

@@ -79,8 +79,6 @@ namespace Synenor.Cynoren.Xpath
 			{
 				newNamespaces = newNamespaces.Replace(" " + pair[0] + " ", " " + pair[1] + " ");
 			}
-			// An empty input ends up with a leading space after the appends, which gives
-			// ModifyXpathString an odd token count, so it throws.
 			newNamespaces= newNamespaces.Trim();
 
 			//reset letter mapping
@@ -96,7 +94,9 @@ namespace Synenor.Cynoren.Xpath
 				newNamespaces= newNamespaces + " " + letter + " " + uri;
 			}
 			
-			return newNamespaces;
+			// An empty input would otherwise keep a leading space, which gives ModifyXpathString an
+			// odd token count.
+			return newNamespaces.Trim();
 		}
 
 		public static string ModifyConditionString(string condition, string namespaces, bool upgrade) 
@@ -144,12 +144,15 @@ namespace Synenor.Cynoren.Xpath
 					if (oldUri == uri)
 					{
 						string oldPrefix = namespaceLetterMapping[j];
+						// The marker keeps a prefix rewritten here from being rewritten again by a
+						// later pair.
 						if (oldPrefix != prefix)
-							modified = modified.Replace("/" + prefix + ":", "/" + oldPrefix + ":");
+							modified = modified.Replace("/" + prefix + ":", "/\u0001" + oldPrefix + ":");
 					}
 				}
 				
 			}
+			modified = modified.Replace("/\u0001", "/");
 
 			//change any differing xpaths
 			foreach (string[] pair in replacementXPaths)
