@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace Orbit
 {
@@ -109,13 +110,13 @@ namespace Orbit
 			
 			string[] values = value.Split(',');
 			// Any count other than four parts gives an all-zero box. A non-numeric part makes
-			// double.Parse throw.
+			// double.Parse throw. Numbers use '.' whatever the locale, as ToString writes them.
 			if (values.Length == 4)
 			{
-				double minX = double.Parse(values[0]);
-				double minY = double.Parse(values[1]);
-				double maxX = double.Parse(values[2]);
-				double maxY = double.Parse(values[3]);
+				double minX = double.Parse(values[0], CultureInfo.InvariantCulture);
+				double minY = double.Parse(values[1], CultureInfo.InvariantCulture);
+				double maxX = double.Parse(values[2], CultureInfo.InvariantCulture);
+				double maxY = double.Parse(values[3], CultureInfo.InvariantCulture);
 
 				boundingBox = new BoundingBox(minX, minY, maxX, maxY);
 			}
@@ -160,7 +161,8 @@ namespace Orbit
 
 		public override string ToString()
 		{
-			return string.Format("{0},{1},{2},{3}", MinX, MinY, MaxX, MaxY);
+			// The invariant culture's '.' keeps each number apart from the commas between them.
+			return string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3}", MinX, MinY, MaxX, MaxY);
 		}
 
 		#endregion

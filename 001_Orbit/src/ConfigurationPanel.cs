@@ -814,6 +814,7 @@ namespace Orbit
 				@"\Application Data\Synenor\FasterMap" + @"\1.0\CustData\MasterMap" + @"\IndexableGzpFiles").ToString();
 			string defaultIndexFilesFolder = registryKey.GetValue("CACHE_FOLDER", @"C:\Documents and Settings\All Users" +
 				@"\Application Data\Synenor\FasterMap" + @"\1.0\CustData\MasterMap" + @"\CacheIndex").ToString();
+			registryKey.Close();
 			// Index Bar Group
 			DevComponents.DotNetBar.ExplorerBarGroupItem explorerBarGroupItem = 
 				OSMasterMapExplorerBar.Groups["OSMasterMapIndexExplorerBarGroupItem"] as DevComponents.DotNetBar.ExplorerBarGroupItem;
@@ -1121,6 +1122,8 @@ namespace Orbit
 				string localDefaultTargetDirFolder = registryKey.GetValue("TARGETDIR").ToString();
 				scriptsFolder = localDefaultTargetDirFolder + @"InstConf\Script";
 			}
+			// The key is read only when an app setting is empty, so it may be missing.
+			if (registryKey != null) registryKey.Close();
 			// Controls must exist before the Load calls, which find them by name. The change
 			// handlers are already attached, so loading fires them, and each Load method clears
 			// the modified state at its end.
@@ -1284,6 +1287,7 @@ namespace Orbit
 			// "InstConf\Copy\" is appended.
 			string copyFolder = ensureTrailingDirectorySeparator(registryKey.GetValue("TARGETDIR",
 				@"C:\Program Files\Synenor\FasterMap\1.0\").ToString()) + @"InstConf\Copy\";
+			registryKey.Close();
 			string indexFolder = ensureTrailingDirectorySeparator(GetIndexFolder());
 			string typeLookUpFilePath = indexFolder + typeLookUpFileName;
 			// TYPELOOKUP.TAB is always required in the index folder, and an existing copy is never
@@ -1474,7 +1478,7 @@ namespace Orbit
 
 		private void osmmutil_ProcessedFile(object sender, OSMasterMapSystemEventArgs e)
 		{
-			updateMessage(string.Format("Processed " + getStatusString(e.FileName)));
+			updateMessage(string.Format("Processed {0}", getStatusString(e.FileName)));
 		}
 
 		private void osmmutil_GenerateGZPFile(object sender, OSMasterMapSystemEventArgs e)
@@ -1869,7 +1873,7 @@ namespace Orbit
 			double width;
 			// Holds the last box looked up, so a failed parse puts the focus on the field that
 			// could not be read. Any other exception, including one from a ViewerNavigate handler,
-			// is also caught and focuses the Width box.
+			// also focuses the Width box and is reported in the output window.
 			DevComponents.DotNetBar.TextBoxItem textBoxItem = null;
 			try
 			{
@@ -1882,9 +1886,10 @@ namespace Orbit
 				args.BoundingBox = new BoundingBox(x, y, width);
 				OnViewerNavigate(args);
 			}
-			catch 
+			catch (Exception exception)
 			{
 				if (textBoxItem != null) textBoxItem.Focus();
+				if (!(exception is FormatException)) OnError(new MessageEventArgs(exception.Message));
 			}
 		}
 

@@ -24,6 +24,9 @@ namespace Orbit
 			}
 			set
 			{
+				// The next Write opens the new file.
+				if (writer != null) writer.Close();
+				writer = null;
 				fileName = value;
 			}
 		}

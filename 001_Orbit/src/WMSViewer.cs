@@ -306,9 +306,15 @@ namespace Orbit
             try
             {
                 Stream stream = getImageData(qualifiedUrl);
+                Image previous = ImageViewer.Image;
 
                 // A 32-bit copy, since Mono's GDI+ paints 24-bit images, such as JPEG maps, as nothing.
-                ImageViewer.Image = new Bitmap(Image.FromStream(stream));
+                using (Image decoded = Image.FromStream(stream))
+                {
+                    ImageViewer.Image = new Bitmap(decoded);
+                }
+                // The replaced map is released now rather than left to the finalizer.
+                if (previous != null) previous.Dispose();
                 this.url = qualifiedUrl;
             }
             finally
@@ -357,7 +363,8 @@ namespace Orbit
             {
                 // A value containing '=' keeps only the part before it.
                 string [] pairAndValue = keyValuePair.Split(assignment.ToCharArray());
-                if (pairAndValue.Length > 0)
+                // A url without a query gives one empty pair, which is skipped.
+                if (keyValuePair.Length > 0)
                 {
                     string key = pairAndValue[0];
                     if (pairAndValue.Length > 1)
@@ -376,8 +383,8 @@ namespace Orbit
 
             vars["WIDTH"] = Width.ToString();
             vars["HEIGHT"] = Height.ToString();
-            // ToArgb includes alpha, so opaque white gives "FFFFFFFF", with no "0x" prefix.
-            vars["BGCOLOR"] = BackColor.ToArgb().ToString("X");
+            // The red, green and blue of the colour, without alpha: white gives "0xFFFFFF".
+            vars["BGCOLOR"] = "0x" + (BackColor.ToArgb() & 0xFFFFFF).ToString("X6");
             if (vars.Get("VERSION") == null)
             {
                 vars["VERSION"] = "1.1.0";
@@ -596,10 +603,16 @@ namespace Orbit
                 try
                 {
                     Stream stream = getImageData(dragUrl);
-                    Image image = new Bitmap(Image.FromStream(stream));
-                    // The image is decoded before the old one is cleared. If the fetch fails, the
+                    Image image;
+                    using (Image decoded = Image.FromStream(stream))
+                    {
+                        image = new Bitmap(decoded);
+                    }
+                    // The image is decoded before the old one is released. If the fetch fails, the
                     // previous picture stays at its dragged offset.
+                    Image previous = ImageViewer.Image;
                     ImageViewer.Image = null;
+                    if (previous != null) previous.Dispose();
                     // Back to the origin, since the new image already shows the panned view.
                     ImageViewer.Location = new Point(0,0);
                     ImageViewer.Anchor = AnchorStyles.Bottom|AnchorStyles.Left|AnchorStyles.Right|AnchorStyles.Top;

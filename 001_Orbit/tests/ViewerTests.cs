@@ -4,6 +4,8 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Diagnostics;
+using System.Globalization;
+using System.Threading;
 using System.IO;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
@@ -43,9 +45,8 @@ namespace Orbit.Tests
 				{
 					go(form, "279500", "187500", "1000");
 					WMSViewer map = Ui.Find<WMSViewer>(form, null);
-					Assert.StartsWith(server + "?", map.Url);
+					Assert.StartsWith(server + "?WIDTH=" + map.Width + "&HEIGHT=" + map.Height + "&", map.Url);
 					Assert.Contains("&BBOX=279000,187000,280000,188000", map.Url);
-					Assert.Contains("&WIDTH=" + map.Width + "&HEIGHT=" + map.Height + "&", map.Url);
 					Assert.Equal(map.Width, map.Image.Width);
 					Assert.Equal(map.Height, map.Image.Height);
 					Assert.True(Ui.Find<Bar>(form, "ViewerBar").Items[0].Enabled);
@@ -133,9 +134,9 @@ namespace Orbit.Tests
 					Assert.Equal("10,20,30,40", map.BoundingBox.ToString());
 					Assert.Equal(200, map.Image.Width);
 					Assert.Equal(server + "?FORMAT=image/png&LAYERS=Roads&SRS=EPSG:4326&BBOX=10,20,30,40&WIDTH=200&HEIGHT=100" +
-						"&BGCOLOR=FFFFFFFF&VERSION=1.1.0&SERVICE=WMS&REQUEST=GetMap&STYLES=", map.Url);
+						"&BGCOLOR=0xFFFFFF&VERSION=1.1.0&SERVICE=WMS&REQUEST=GetMap&STYLES=", map.Url);
 					map.Navigate(server + "?WIDTH=1");
-					Assert.Equal(server + "?WIDTH=200&HEIGHT=100&BGCOLOR=FFFFFFFF&VERSION=1.1.0&SERVICE=WMS&REQUEST=GetMap&STYLES=" +
+					Assert.Equal(server + "?WIDTH=200&HEIGHT=100&BGCOLOR=0xFFFFFF&VERSION=1.1.0&SERVICE=WMS&REQUEST=GetMap&STYLES=" +
 						"&FORMAT=image/png&LAYERS=Roads&SRS=EPSG:4326&BBOX=10,20,30,40", map.Url);
 				}
 			});
@@ -148,6 +149,16 @@ namespace Orbit.Tests
 			box.Width = 8;
 			Assert.Equal("-1,2,7,10", box.ToString());
 			Assert.Equal("0,0,0,0", BoundingBox.Parse("1,2,5").ToString());
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				Assert.Equal("0.5,2,5,10", BoundingBox.Parse("0.5,2,5,10").ToString());
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
+			}
 		}
 	}
 }
